@@ -112,6 +112,7 @@ public class ManageScene : MonoBehaviour {
         Car_Controls = UICanvas.transform.FindChild("CarControls").gameObject;
         Car_Camera = GameObject.Find("Car Camera").gameObject;
         Car_Btn = UICanvas.transform.FindChild("Car Btn").gameObject;
+        PanelLock = UICanvas.transform.FindChild("PanelLock").gameObject;
 
         // Only scene 1 has a transport bus. Bus stays null everywhere else, and instructionPlay
         // uses it only in scene 1.

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal bool destroyed;
         public virtual string name { get; set; }
 
-        public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
+        public static implicit operator bool(Object o) => !(o is null) && !o.destroyed && !(o is Component c && c.gameObject.destroyed);
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -25,7 +25,7 @@ namespace UnityEngine
             else if (obj) Engine.doomed.Add(obj);
         }
 
-        // Copies the name, tag and place of a GameObject; its components and children are not cloned.
+        // Makes a GameObject of the same name and tag at that place; components and children are not cloned.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var source = original as GameObject;
@@ -132,7 +132,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -161,14 +160,13 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
             var timer = new Engine.Timer { owner = this, routine = routine };
             if (timer.Step()) Engine.timers.Add(timer);
-            return null;
         }
 
-        public Coroutine StartCoroutine(string methodName) =>
+        public void StartCoroutine(string methodName) =>
             StartCoroutine((IEnumerator)Engine.Method(this, methodName, 0).Invoke(this, null));
 
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
@@ -176,8 +174,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.timers.Add(new Engine.Timer { owner = this, wait = time, repeat = repeatRate, action = () => Engine.Message(this, methodName) });
     }
-
-    public sealed class Coroutine { }
 
     public class Transform : Component
     {
@@ -309,7 +305,6 @@ namespace UnityEngine
             if (!(o is GameObject g)) return;
             g.transform.parent = null;
             objects.Remove(g);
-            foreach (var c2 in g.components) c2.destroyed = true;
             foreach (var child in g.transform.children.ToArray()) Kill(child.gameObject);
         }
 

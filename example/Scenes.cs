@@ -15,8 +15,6 @@ public static class Scenes
 {
     public static void Register()
     {
-        if (registered) return;
-        registered = true;
         Engine.AddScene("Menu", Menu);
         for (int level = 1; level <= 10; level++)
         {
@@ -24,8 +22,6 @@ public static class Scenes
             Engine.AddScene("Level" + n, () => Level(n));
         }
     }
-
-    static bool registered;
 
     static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, params Type[] components)
     {

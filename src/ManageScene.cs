@@ -147,7 +147,7 @@ public class ManageScene : MonoBehaviour {
         inventoryItems[0].transform.parent.gameObject.SetActive(false);
         ResumeMenu.SetActive(false);
 
-        StartCoroutine(WaitFor2Sec());
+        StartCoroutine(ShowInstructionsAfterLoading());
         
         PickUpBtn.SetActive(false);
         readMapBtn.SetActive(false);
@@ -262,7 +262,7 @@ public class ManageScene : MonoBehaviour {
         yield return new WaitForSeconds(1.5f);
         fadeTime = Fading.GetComponent<Fading>().BeginFade(-1);
     }
-    IEnumerator WaitFor2Sec()
+    IEnumerator ShowInstructionsAfterLoading()
     {
         // The loading panel stays up for 24 seconds before it fades to the instructions.
         yield return new WaitForSeconds(24);

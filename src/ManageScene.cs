@@ -242,7 +242,7 @@ public class ManageScene : MonoBehaviour {
         MainCamera.transform.position = new Vector3(991.06f, 997.84f, 982.43f);
         Player.transform.LookAt(TempleInside_Front.transform.position);
         yield return new WaitForSeconds(1.5f);
-        fadeTime = Fading.GetComponent<Fading>().BeginFade(-1);
+        Fading.GetComponent<Fading>().BeginFade(-1);
     }
     public void GetOffTemple()
     {
@@ -260,7 +260,7 @@ public class ManageScene : MonoBehaviour {
         MainCamera.transform.position = new Vector3(-123.48f, -0.36f, 50.23f);
         Player.transform.LookAt(TempleOutside_Front.transform.position);
         yield return new WaitForSeconds(1.5f);
-        fadeTime = Fading.GetComponent<Fading>().BeginFade(-1);
+        Fading.GetComponent<Fading>().BeginFade(-1);
     }
     IEnumerator ShowInstructionsAfterLoading()
     {
@@ -270,7 +270,7 @@ public class ManageScene : MonoBehaviour {
         yield return new WaitForSeconds(fadeTime);
         LoadingPanel.SetActive(false);
         InstructionsPanel.SetActive(true);
-        fadeTime = Fading.GetComponent<Fading>().BeginFade(-1);
+        Fading.GetComponent<Fading>().BeginFade(-1);
         SubtitleScreen.SetActive(false);
     }
 
@@ -462,7 +462,6 @@ public class ManageScene : MonoBehaviour {
     public void NextLevel()
     {
         Time.timeScale = 1;
-        string currentSceneName = SceneManager.GetActiveScene().name;
         SceneManager.LoadScene(currentScene + 1);
     }
 
@@ -511,9 +510,8 @@ public class ManageScene : MonoBehaviour {
             // unlocked.
             PlayerPrefs.SetInt("UnlockLevel" + (currentScene + 1), 1);
             ConsoliAds.Instance.ShowInterstitial(4);
-            int SecondsInt = SceneManager.GetActiveScene().buildIndex;
             // From build index 10 on, the win panel hides Next and shows Complete.
-            if (SecondsInt >= 10)
+            if (currentScene >= 10)
             {
                 WinPanel.transform.FindChild("Next").gameObject.SetActive(false);
                 WinPanel.transform.FindChild("Complete").gameObject.SetActive(true);

@@ -17,7 +17,7 @@ public class AudioManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GameAudio = GetComponent<AudioSource> ();
-		GameAudio.GetComponent<AudioSource> ().clip = NormalModeSound;
+		GameAudio.clip = NormalModeSound;
 		GameAudio.Play ();
 
 	}
@@ -28,22 +28,22 @@ public class AudioManager : MonoBehaviour {
 	void ChangeMusic(string MusicType) {
 		switch (MusicType) {
 		case "Normal":
-			GameAudio.GetComponent<AudioSource> ().clip = NormalModeSound;
+			GameAudio.clip = NormalModeSound;
 			break;
 		case "Fight":
-			GameAudio.GetComponent<AudioSource> ().clip = FightModeSound;
+			GameAudio.clip = FightModeSound;
 			break;
 		case "Crouch":
-			GameAudio.GetComponent<AudioSource> ().clip = CrouchModeSound;
+			GameAudio.clip = CrouchModeSound;
 			break;
 		case "Run":
-			GameAudio.GetComponent<AudioSource> ().clip = RunningModeSound;
+			GameAudio.clip = RunningModeSound;
 			break;
 		case "Alarm":
-			GameAudio.GetComponent<AudioSource> ().clip = AlarmModeSound;
+			GameAudio.clip = AlarmModeSound;
 			break;
 		case "ReadingMap":
-			GameAudio.GetComponent<AudioSource> ().clip = ReadingMapSound;
+			GameAudio.clip = ReadingMapSound;
 			break;
 		}
 		GameAudio.Play ();

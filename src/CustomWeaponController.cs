@@ -11,7 +11,7 @@ public class CustomWeaponController : MonoBehaviour {
     public GameObject MuzzleFlash;
     public GameObject BloodSplash;
     public GameObject revolverGun;
-    private GameObject GO;
+    private GameObject BloodSplashClone;
 
 
     private int currentScene;
@@ -49,14 +49,14 @@ public class CustomWeaponController : MonoBehaviour {
         ClosestEnemy = GetClosestEnemy(EnemiesInRange);
         if (ClosestEnemy) {
             // Keeping its own height in the look point turns it only around the vertical axis.
-            transform.LookAt(new Vector3(ClosestEnemy.transform.position.x, transform.position.y, ClosestEnemy.transform.position.z));
+            transform.LookAt(new Vector3(ClosestEnemy.position.x, transform.position.y, ClosestEnemy.position.z));
             // The ray starts half a unit up and goes straight ahead, so anything in between takes
             // the shot instead.
             if (Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), transform.forward, out hit)) {
                 if (hit.collider.gameObject.GetComponent<Invector.v_AIController>()) {
-                    // The splash is kept in GO so the muzzle coroutine can destroy it about 0.85
-                    // seconds later.
-                    GO = Instantiate(BloodSplash, hit.point, Quaternion.identity);
+                    // The splash is kept in BloodSplashClone so the muzzle coroutine can destroy it
+                    // about 0.85 seconds later.
+                    BloodSplashClone = Instantiate(BloodSplash, hit.point, Quaternion.identity);
                     hit.collider.gameObject.SendMessage("GunDamage");
                     EnemiesInRange.Remove(hit.transform);
                 }
@@ -73,9 +73,9 @@ public class CustomWeaponController : MonoBehaviour {
 		yield return new WaitForSeconds(0.1f);
 		MuzzleFlash.SetActive(false);
         yield return new WaitForSeconds(0.75f);
-        if (GO)
+        if (BloodSplashClone)
         {
-            Destroy(GO.gameObject);
+            Destroy(BloodSplashClone);
         }
 
 	}

@@ -50,7 +50,7 @@ public class AIAgentView : MonoBehaviour
     {
         if (C.name.Equals("Player"))
         {
-            if (transform.root.GetComponent<AICharacterControl>().target.name != "Player")
+            if (transform.root.GetComponent<AICharacterControl>().target != null && transform.root.GetComponent<AICharacterControl>().target.name != "Player")
             {
                 
 

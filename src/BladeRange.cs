@@ -25,6 +25,8 @@ public class BladeRange : MonoBehaviour {
 		closeEnemyGO = null;
 		float distance;
 		float myDistance=15f;
+		// An enemy destroyed inside the trigger sends no exit, so its entry goes here.
+		EnemyInSphere.RemoveAll(e => !e);
 
 		foreach(GameObject e in EnemyInSphere){
 			distance = Vector3.Distance (e.transform.position, this.gameObject.transform.position);

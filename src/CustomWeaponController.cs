@@ -38,8 +38,8 @@ public class CustomWeaponController : MonoBehaviour {
     }    
 
     public void revolverFire() {
-        // Candidates are living enemies tagged Enemy within 10 units; the list keeps entries from
-        // earlier shots, and only a hit one is removed.
+        // Candidates are the living enemies tagged Enemy within 10 units at this shot.
+        EnemiesInRange.Clear();
         Collider[] cols = Physics.OverlapSphere(transform.position, 10f);
         foreach (Collider col in cols) {
             if (col.CompareTag("Enemy") && col.gameObject.GetComponent<Invector.v_AIController>().currentHealth > 0) {
@@ -68,14 +68,16 @@ public class CustomWeaponController : MonoBehaviour {
     }
 
 	IEnumerator EnableMuzzleFlash() {
+        // This shot's splash, so that a second shot within 0.85 seconds does not leave it behind.
+        GameObject splash = BloodSplashClone;
         MuzzleFlash.SetActive(true);
         revolverGun.GetComponent<AudioSource>().Play();
 		yield return new WaitForSeconds(0.1f);
 		MuzzleFlash.SetActive(false);
         yield return new WaitForSeconds(0.75f);
-        if (BloodSplashClone)
+        if (splash)
         {
-            Destroy(BloodSplashClone);
+            Destroy(splash);
         }
 
 	}

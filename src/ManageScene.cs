@@ -650,17 +650,20 @@ public class ManageScene : MonoBehaviour {
     }
     IEnumerator KnockOut()
     {
-        AIEnemyToKill.GetComponent<Animator>().SetBool("KnockOut", true);
+        // This knockout's enemy, so that a second knockout before the radius is back does not
+        // take its place.
+        GameObject AIEnemyToKnockOut = AIEnemyToKill;
+        AIEnemyToKnockOut.GetComponent<Animator>().SetBool("KnockOut", true);
         yield return new WaitForSeconds(0.15f);
-        if (AIEnemyToKill.transform.FindChild("KnockOutTrigger"))
+        if (AIEnemyToKnockOut.transform.FindChild("KnockOutTrigger"))
         {
-            Destroy(AIEnemyToKill.transform.FindChild("KnockOutTrigger").gameObject);
+            Destroy(AIEnemyToKnockOut.transform.FindChild("KnockOutTrigger").gameObject);
         }
-        Destroy(AIEnemyToKill.GetComponentInChildren<vObjectDamage>());
-        AIEnemyToKill.GetComponent<Animator>().SetBool("Grounded", false);
+        Destroy(AIEnemyToKnockOut.GetComponentInChildren<vObjectDamage>());
+        AIEnemyToKnockOut.GetComponent<Animator>().SetBool("Grounded", false);
         GrappleAttack = false;
         yield return new WaitForSeconds(3.5f);
-        AIEnemyToKill.GetComponent<CapsuleCollider>().radius = 0.25f;
+        AIEnemyToKnockOut.GetComponent<CapsuleCollider>().radius = 0.25f;
     }
 
     public void CreateInventoryItem(string Item)
@@ -712,7 +715,11 @@ public class ManageScene : MonoBehaviour {
                 }
                 break;
             case "Camp":
-                if (Woods >= 4 && Stones >= 4)
+                if (PlayerPrefs.GetString("Camp") == "1")
+                {
+                    InventoryWarningPanel.text = "Camp has already been created";
+                }
+                else if (Woods >= 4 && Stones >= 4)
                 {
                     InventoryWarningPanel.text = "Camp Created";
                     // A camp costs 4 wood and 4 stone, so 4 and 4 leave 0 and 0. In scene 2 it

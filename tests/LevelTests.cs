@@ -126,7 +126,7 @@ public class LevelTests
         Assert.Equal("Camp Created", Text("UIElementsCanvas/InventoryPanel/InventoryWarningPanel"));
         Assert.Equal("1", Text("UIElementsCanvas/InventoryPanel/Items/Stone/Number"));
         Assert.Equal(0, PlayerPrefs.GetInt("Wood"));
-        Do(MS + "CreateInventoryItem Camp");
+        Do(MS + "CreateInventoryItem Raft");
         Assert.Equal("Collect some More Woods and stones!", Text("UIElementsCanvas/InventoryPanel/InventoryWarningPanel"));
         Do(MS + "CreateInventoryItem Boat");
         Assert.Equal("Collect some Missing Resources!", Text("UIElementsCanvas/InventoryPanel/InventoryWarningPanel"));
@@ -249,6 +249,7 @@ public class LevelTests
         Assert.Contains("Player is Away", output);
         Assert.Null(O("Enemy2/KnockOutTrigger"));
         Assert.NotNull(O("Enemy2/View"));
+        Get<AICharacterControl>("Enemy1").target = null;
         Do("move Player 0 1 25", "stay Enemy1/View Player", "wait 3.1");
         Assert.Equal("Player", Get<AICharacterControl>("Enemy1").target.name);
         Assert.Null(O("Enemy1/View"));
@@ -288,9 +289,14 @@ public class LevelTests
         Assert.Equal(100, Get<v_AIController>("Enemy2").currentHealth);
         Assert.True(Shown("Player/MuzzleFlash") && Get<AudioSource>("Player/Revolver").isPlaying);
         Assert.Equal(19.5f, O("BloodSplash(Clone)").transform.position.z, 3);
+        Do("move Enemy2 5 1 21", "call Player revolverFire");
+        Assert.Equal(50, Get<v_AIController>("Enemy2").currentHealth);
         Do("wait 0.9");
         Assert.Null(O("BloodSplash(Clone)"));
         Assert.False(Shown("Player/MuzzleFlash"));
+        // Out of range of both, the shot has no target.
+        Do("move Player 0 1 -20", "call Player revolverFire");
+        Assert.Equal(50, Get<v_AIController>("Enemy1").currentHealth);
     }
 
     [Fact]

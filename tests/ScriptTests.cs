@@ -54,9 +54,12 @@ public class ScriptTests
         Assert.Same(far, range.ClosestEnemy());
         far.transform.position = new Vector3(0, 0, 20);
         Assert.Same(near, range.ClosestEnemy());
+        UnityEngine.Object.Destroy(far);
+        Engine.Run(0.1f);
+        Assert.Same(near, range.ClosestEnemy());
         range.SendMessage("OnTriggerExit", near.GetComponent<Collider>());
         Assert.Null(range.ClosestEnemy());
-        Assert.Single(range.EnemyInSphere);
+        Assert.Empty(range.EnemyInSphere);
     }
 
     [Fact]

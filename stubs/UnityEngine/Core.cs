@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component,
 // Behaviour, MonoBehaviour, Transform) and, in Engine, the host's part: the registered scenes,
-// loading, and the frame loop. Unity is not rebuilt; only what the scripts call is here.
+// loading, and the frame loop. Unity is not rebuilt; only what the scripts call is here. As in
+// the engine, reading a destroyed object's position throws a MissingReferenceException.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +11,11 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public class Object
     {
         internal bool destroyed;
@@ -184,7 +190,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parentTransform == null ? local : parentTransform.position + local;
+            get => gameObject.destroyed ? throw new MissingReferenceException("The Transform of " + name + " has been destroyed.")
+                : parentTransform == null ? local : parentTransform.position + local;
             set => local = parentTransform == null ? value : value - parentTransform.position;
         }
 
@@ -300,12 +307,15 @@ namespace UnityEngine
 
         static void Kill(Object o)
         {
-            o.destroyed = true;
+            if (o.destroyed) return;
             if (o is Component c) c.gameObject.components.Remove(c);
-            if (!(o is GameObject g)) return;
-            g.transform.parent = null;
-            objects.Remove(g);
-            foreach (var child in g.transform.children.ToArray()) Kill(child.gameObject);
+            if (o is GameObject g)
+            {
+                g.transform.parent = null;
+                objects.Remove(g);
+                foreach (var child in g.transform.children.ToArray()) Kill(child.gameObject);
+            }
+            o.destroyed = true;
         }
 
         internal static void StopCoroutines(MonoBehaviour b) => timers.RemoveAll(t => t.owner == b && t.routine != null);
